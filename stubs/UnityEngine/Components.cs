@@ -53,16 +53,15 @@ namespace UnityEngine
 
     public enum ForceMode2D
     {
-        Force,
         Impulse
     }
 
-    // Mass 1 and no gravity: the velocity moves the body each step.
+    // Mass 1 and no gravity: the velocity moves the body each step, and an impulse adds to it.
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
 
-        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
+        public void AddForce(Vector2 force, ForceMode2D mode) => velocity += force;
     }
 
     public class Collider2D : Component
