@@ -51,6 +51,11 @@ public class Boost : MonoBehaviour
         }
     }
     void OnMouseDown(){
+        // Once clicked the pickup is hidden but still clickable while its timer runs; a further
+        // click would save the boosted speeds as the ones to restore.
+        if(time != 0){
+            return;
+        }
         GetComponent<AudioSource>().Play();
         if(boost){
             // Save the current speeds before overriding them; the sprite is hidden but the object

@@ -32,8 +32,9 @@ public class Core : MonoBehaviour
             vagonetka.iron ++;
             gameObject.tag = "Untagged";
         }
-        // Parent to the cart only while there is room, so counted ore rides along with it.
-        if(vagonetka.bag < vagonetka.MaxCore)
+        // Parent to the cart only while there is room, so counted ore rides along with it; ore
+        // already riding in the cart is not counted again when it triggers again.
+        if(vagonetka.bag < vagonetka.MaxCore && transform.parent != vagonetka.transform)
         {
             vagonetka.bag ++;
             if(vagonetka != null){

@@ -8,6 +8,7 @@ using UnityEngine.UI;
 public class CoreAlmaz : MonoBehaviour
 {
     Vagonetka vag;
+    bool taken;
     // Start is called before the first frame update
     void Start()
     {
@@ -20,6 +21,11 @@ public class CoreAlmaz : MonoBehaviour
         
     }
     void OnMouseDown(){
+        // Clicks during the pickup animation grant nothing more.
+        if(taken){
+            return;
+        }
+        taken = true;
         vag.crystals += 1;
         GetComponent<Animator>().Play("TakeAlmaz");
         Destroy(gameObject, 1.5f);

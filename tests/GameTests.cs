@@ -93,6 +93,7 @@ public class GameTests : IDisposable
             Always(slot);
             Run("click", "wait 0.05");
         }
+        Load.ruds[0].SendMessage("OnTriggerEnter2D", Cart.GetComponent<Collider2D>());
         Assert.Equal((1, 1, 1, 3), (Load.iron, Load.med, Load.ugol, Load.bag));
         Assert.All(Load.ruds, ore => Assert.Equal(Cart.transform, ore.transform.parent));
 
@@ -151,7 +152,7 @@ public class GameTests : IDisposable
     {
         Launch();
         Always(0);
-        Run("click", "wait 0.05", "click Almaz");
+        Run("click", "wait 0.05", "click Almaz", "click Almaz");
         var diamond = GameObject.FindWithTag("Almaz");
         Assert.Equal((1, "TakeAlmaz"), (Load.crystals, diamond.GetComponent<Animator>().state));
         Run("wait 1.4");
@@ -169,7 +170,7 @@ public class GameTests : IDisposable
         spawner.X3 = spawner.Boost;
         Run("wait 29.5");
         Assert.Empty(Object.FindObjectsOfType<Boost>());
-        Run("wait 0.3", "click Boost");
+        Run("wait 0.3", "click Boost", "click Boost");
         var truck = Cart.GetComponent<MoveTruck>();
         Assert.Equal((2, 0.1f), (truck.speed, Chute.speed));
         Run("wait 4.1");
