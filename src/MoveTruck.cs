@@ -108,7 +108,7 @@ public class MoveTruck : MonoBehaviour
                 if(many == null){
                 many = Instantiate(mony, new Vector3(0,0,-10), Quaternion.identity);
                 }
-                GameObject.Find(many.name + "/Moneys").GetComponent<Text>().text = (sum).ToString();
+                GameObject.Find(many.name + "/Moneys").GetComponent<Text>().text = sum.ToString();
         }
         
        

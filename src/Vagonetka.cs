@@ -39,9 +39,9 @@ public class Vagonetka : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        many.text = (baks).ToString();
-        crystal.text = (crystals).ToString();
-        MyPos = (Vector2)transform.position;
+        many.text = baks.ToString();
+        crystal.text = crystals.ToString();
+        MyPos = transform.position;
     }
     /// <summary>
     /// Currency is written to disk on every physics step, so nothing is lost beyond the last step.
