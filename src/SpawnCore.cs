@@ -46,7 +46,7 @@ public class SpawnCore : MonoBehaviour
         // No drops while the cart is full or away from the loading spot (x >= -4.2).
         if(vagonetka.GetComponent<Vagonetka>().bag < vagonetka.GetComponent<Vagonetka>().MaxCore)
         {
-            if(vagonetka.GetComponent<Transform>().transform.position.x < -4.2f)
+            if(vagonetka.transform.position.x < -4.2f)
             {
                 if(Input.GetMouseButtonDown(0) || time <= 0)
                 {
